@@ -53,9 +53,8 @@ public bool create = true;
 		if(!ready){
 		}
 
-		// The buy button only stays active if it is already active and money is at least page ×
-		// 10000. Once hidden, this line never shows it again.
-		if((page)*10000 <= GameManager.me.money && buy.gameObject.activeSelf){buy.gameObject.SetActive(true);} else {buy.gameObject.SetActive(false);}
+		// The buy button shows while money is at least page × 10000.
+		if((page)*10000 <= GameManager.me.money){buy.gameObject.SetActive(true);} else {buy.gameObject.SetActive(false);}
 		}
 
 
@@ -167,7 +166,10 @@ if(son != null){
     	son.Play();}
 }
 	void hot(){
-
+		// The grids are 90 units apart.
+		Vector3 p = Camera.main.transform.position;
+		Camera.main.transform.position = new Vector3(page * 90f, p.y, p.z);
+		readybis();
 }
 void readybis(){
 		Debug.Log("read");

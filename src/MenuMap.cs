@@ -135,11 +135,17 @@ void On_TouchStart(Gesture gesture){
 
 }
 	void hot(){
+		// The camera comes to the page: the grids are 10 units apart.
+		Vector3 p = Camera.main.transform.position;
+		Camera.main.transform.position = new Vector3(page * 10f, p.y, p.z);
+		readybis();
 }
 void hot_cam(float plus){
+		Camera.main.transform.position += new Vector3(plus, 0f, 0f);
 }
 void hot_cam_gauche(float plus){
 		Debug.Log("read");
+		Camera.main.transform.position -= new Vector3(plus, 0f, 0f);
 		}
 		
 void readybis(){

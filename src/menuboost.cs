@@ -163,7 +163,7 @@ void On_TouchStart(Gesture gesture){
 
 }
 void hot(){
-
+		readybis();
 }
 
 void readybis(){
