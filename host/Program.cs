@@ -129,8 +129,7 @@ public static class Program {
 	static float Seconds(string s){ return float.Parse(s, CultureInfo.InvariantCulture); }
 
 	static void Broadcast(string message, Gesture gesture){
-		foreach(MonoBehaviour m in Engine.Live().SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList())
-			if(m.enabled) Engine.Call(m, message, gesture);
+		foreach(MonoBehaviour m in Engine.Scripts()) if(m.enabled) Engine.Call(m, message, gesture);
 	}
 
 	static bool Race(){

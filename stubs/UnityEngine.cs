@@ -252,8 +252,9 @@ public static class Engine {
 			return m.Invoke(o, args);
 		} catch(TargetInvocationException x){ Debug.Log(x.InnerException); return null; }
 	}
+	public static List<MonoBehaviour> Scripts(){ return Live().SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList(); }
 	static void Each(bool start, System.Action<MonoBehaviour> a){
-		foreach(MonoBehaviour m in Live().SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList())
+		foreach(MonoBehaviour m in Scripts())
 			if(m.enabled && m.gameObject.activeInHierarchy && m.started != start) a(m);
 	}
 	public static void Frame(){
