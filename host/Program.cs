@@ -94,7 +94,6 @@ public static class Program {
 			mc.money = Font("money");
 			mc.buy = New("Buy");
 			mc.pos = New("pos");
-			mc.car = Car("car");
 			mc.level = "CarSelect";
 			foreach(string n in new[]{ "droite", "gauche", "BuyAll", "Start" }) New(n);
 		} else if(level == "city"){

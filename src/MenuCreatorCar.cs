@@ -139,17 +139,19 @@ void On_TouchStart(Gesture gesture)
     	if(son != null){
     	son.Play();
     	}
-		// This buys the car at index page for a flat 10000, then picks a random car and material
-		// as the current ones.
+		// This buys the car at index page, if not owned yet, for page × 10000 (the price the button
+		// shows for), then makes it the current car with a random material.
+		if(!GameManager.me.car[page].igot){
 		GameManager.me.car[page].igot = true;
-		GameManager.me.money -= 10000;
-		GameManager.me.incar = UnityEngine.Random.Range(0, 3);
+		GameManager.me.money -= page * 10000;
+		GameManager.me.incar = page;
 		GameManager.me.inmat = UnityEngine.Random.Range(0, 10);
 		money.Text = GameManager.me.money.ToString();
 		
 		if(temp_car != null){
 		Destroy(temp_car);}
-		temp_car = Instantiate(car , pos.transform.position ,Quaternion.identity) as GameObject;
+		temp_car = Instantiate(GameManager.me.car[page].iam , pos.transform.position ,Quaternion.identity) as GameObject;
+		}
 
     	} else if (gesture.pickObject.name == "Start") {
     	if(son != null){

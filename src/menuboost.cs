@@ -145,9 +145,9 @@ void On_TouchStart(Gesture gesture){
 		hot();
 	
     	} else if (gesture.pickObject.name == "buy") {
-		// A car is only bought here in the CarSelect scene, and money is taken without any balance
-		// check.
-		if(Application.loadedLevelName == "CarSelect"){
+		// A car is only bought here in the CarSelect scene, once, and only when money covers its
+		// cost.
+		if(Application.loadedLevelName == "CarSelect" && !GameManager.me.car[page].igot && GameManager.me.money >= GameManager.me.car[page].cost){
 		GameManager.me.car[page].igot = true;
 		GameManager.me.money -= GameManager.me.car[page].cost;
 		} else {

@@ -66,11 +66,12 @@ public class JobTests {
 
 	[Fact]
 	public void CarShopBuysACar(){
-		string o = Play(Saved(25000, 0), "load Garage\nwait 1\nshow 11\ntouch Buy\nshow\n");
+		string o = Play(Saved(25000, 0), "load Garage\nwait 1\nshow 11\ntouch droite\ntouch Buy\ntouch Buy\nshow\n");
 		Assert.Contains("child Locked: active False", o);
 		Assert.Contains("child A_LevelText: active True, text 11", o);
 		Assert.Contains("money: 15000\n", o);
-		Assert.NotNull(Get("car(Clone)"));
+		Assert.Equal(1, GameManager.me.incar);
+		Assert.NotNull(Get("car1(Clone)"));
 		Assert.Null(Get("car0(Clone)"));
 	}
 
@@ -83,13 +84,14 @@ public class JobTests {
 
 	[Fact]
 	public void UpgradesCostMoreEachLevel(){
-		string o = Play(Saved(1000, 0), "load CarSelect\nwait 1\ntouch 0\ntouch 0\nshow\ntouch droite\ntouch buy\ntouch readybt\nshow\n");
-		Assert.Contains("cash: 700$", o);
+		string o = Play(Saved(10700, 0), "load CarSelect\nwait 1\ntouch 0\ntouch 0\nshow\ntouch droite\ntouch buy\ntouch buy\ntouch droite\ntouch buy\ntouch readybt\nshow\n");
+		Assert.Contains("cash: 10400$", o);
 		Assert.Contains("info0: IIII", o);
 		Assert.Contains("level: Menu", o);
 		Assert.Equal(2, GameManager.me.car[0].atk);
 		Assert.True(GameManager.me.car[1].igot);
-		Assert.Equal(700 - GameManager.me.car[1].cost, GameManager.me.money);
+		Assert.False(GameManager.me.car[2].igot);
+		Assert.Equal(10400 - GameManager.me.car[1].cost, GameManager.me.money);
 	}
 
 	[Fact]
