@@ -54,7 +54,7 @@ public bool create = true;
 		}
 
 		// The buy button shows while money is at least page × 10000.
-		if((page)*10000 <= GameManager.me.money){buy.gameObject.SetActive(true);} else {buy.gameObject.SetActive(false);}
+		if((page)*10000 <= GameManager.me.money){buy.SetActive(true);} else {buy.SetActive(false);}
 		}
 
 
@@ -68,7 +68,7 @@ void createGridMenu(float largeurBT, float hauteurBT, float nbCol, float nbBt, f
 		float px = bx+largeurBT*(0+(i%x));
 		// Buttons fill rows of x columns left to right. With x = 5, i = 7 sits in column 2 of row
 		// 1.
-		float py =  by-hauteurBT*Mathf.RoundToInt((i/x));
+		float py =  by-hauteurBT*(i/x);
 			
 	    GameObject temp;
 	    temp =  Instantiate(Resources.Load("BtContainer"), new Vector3(px, py, 0f),Quaternion.identity) as GameObject;
@@ -89,9 +89,8 @@ void createGridMenu(float largeurBT, float hauteurBT, float nbCol, float nbBt, f
 		}
 
 
-		GameObject bt = GameObject.Find(recup.ToString()+"/Locked");
-		GameObject star = GameObject.Find(recup.ToString()+"/Stars");
-		bt.gameObject.SetActive(false);
+		GameObject bt = GameObject.Find(recup+"/Locked");
+		bt.SetActive(false);
 		mesh.gameObject.SetActive(true);
 		
 		

@@ -69,7 +69,7 @@ void createGridMenu(float largeurBT, float hauteurBT, float nbCol, float nbBt, f
 
 	    for (int i = 0; i < nbBt; ++i) {
 		float px = bx+largeurBT*(0+(i%x));
-		float py =  by-hauteurBT*Mathf.RoundToInt((i/x));
+		float py =  by-hauteurBT*(i/x);
 			
 	    GameObject temp;
 	    temp =  Instantiate(this.bouton, new Vector3(px, py, 0f),Quaternion.identity) as GameObject;

@@ -166,10 +166,6 @@ public struct Color {
 	public static Color black;
 }
 
-public static class Mathf {
-	public static int RoundToInt(float f){ return (int)System.Math.Round(f); }
-}
-
 public static class Random {
 	static System.Random r = new System.Random();
 	public static int Range(int min, int max){ return r.Next(min, max); }
