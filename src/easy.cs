@@ -174,9 +174,9 @@ public bool boost;
 public void take_bonus(){
 // The boost button's icon is picked at random. Each bonus adds 100 to 249 points, since the upper
 // bound of the int Range is exclusive.
-int cc = UnityEngine.Random.Range(0,sprite.Length);
-bt_boost.normalSprite = sprite[cc];
-bt_boost.pressedSprite = sprite[cc];
+int icon = UnityEngine.Random.Range(0,sprite.Length);
+bt_boost.normalSprite = sprite[icon];
+bt_boost.pressedSprite = sprite[icon];
 bt_boost.activated = true;
 bt_boost.visible = true;
 

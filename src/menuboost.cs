@@ -65,16 +65,16 @@ void createGridMenu(float largeurBT, float hauteurBT, float nbCol, float nbBt, f
 void On_SwipeEnd(Gesture gesture){
 }
 
-void refresh(int me){
-Debug.Log(GameManager.me.incar +"refresh " +me );
+void refresh(int index){
+Debug.Log(GameManager.me.incar +"refresh " +index );
 // Cost grows with level: cost × (level + 1), so with cost 100 the step from level 2 costs 300.
 // Level 8 is the cap.
-if(GameManager.me.money >= GameManager.me.stuff[me].cost * (GameManager.me.stuff[me].level + 1) && GameManager.me.stuff[me].level != 8){
-GameManager.me.money -= GameManager.me.stuff[me].cost * (GameManager.me.stuff[me].level + 1);
-			GameManager.me.stuff[me].level += 1;
-			EasyFontTextMesh txt = GameObject.Find("info"+me).GetComponent<EasyFontTextMesh>();
+if(GameManager.me.money >= GameManager.me.stuff[index].cost * (GameManager.me.stuff[index].level + 1) && GameManager.me.stuff[index].level != 8){
+GameManager.me.money -= GameManager.me.stuff[index].cost * (GameManager.me.stuff[index].level + 1);
+			GameManager.me.stuff[index].level += 1;
+			EasyFontTextMesh txt = GameObject.Find("info"+index).GetComponent<EasyFontTextMesh>();
 			string temp = string.Empty;
-			for(int j = 0; j <= GameManager.me.stuff[me].level+1; j++){
+			for(int j = 0; j <= GameManager.me.stuff[index].level+1; j++){
 			temp += "I";
 			}
 			txt.Text = temp;
